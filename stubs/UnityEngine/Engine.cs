@@ -15,6 +15,7 @@ namespace UnityEngine
 
         public static float timeScale = 1f;
         public static float deltaTime => Step * timeScale;
+        public static float unscaledDeltaTime => Step;
     }
 
     public static class Input
