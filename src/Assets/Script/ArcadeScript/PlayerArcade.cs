@@ -257,7 +257,7 @@ public class PlayerArcade : MonoBehaviour
     public void Retry()
     {
         Time.timeScale = 1;
-        SceneManager.LoadScene("ArcaneScene");
+        SceneManager.LoadScene("ArcadeScene");
     }
 
     public void GoToCamp()
