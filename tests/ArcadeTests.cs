@@ -19,7 +19,7 @@ public class ArcadeTests : Game
     public void Arcade_QuadTracked_WaveSpawns_FireballsGiveExp_DeathPanel_RetryAndGoToCamp()
     {
         Assert.Equal((4, 4), (Manager.x, Manager.y));
-        Assert.Equal(5, Object.FindObjectsOfType<EnemyArcade>().Length);
+        Assert.Equal(5, Count<EnemyArcade>());
         Play.Click(1, 0);
         Play.Wait(1);
         Assert.Equal((5, 4), (Manager.x, Manager.y));

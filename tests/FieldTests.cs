@@ -6,11 +6,6 @@ public class FieldTests : Game
 {
     static GameManager Manager => Find<GameManager>("GameManager");
 
-    static int Count<T>() where T : Object
-    {
-        return Object.FindObjectsOfType<T>().Length;
-    }
-
     [Fact]
     public void Wave_SorcerersFireBoltsAndChains_KillsAddGold_WinRaisesLevelAndSaves()
     {

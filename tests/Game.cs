@@ -14,11 +14,16 @@ public abstract class Game
         Play.Wait(0.02f);
     }
 
-    protected static Data Data => GameObject.Find("Data").GetComponent<Data>();
+    protected static Data Data => Find<Data>("Data");
 
     protected static T Find<T>(string name)
     {
         return GameObject.Find(name).GetComponent<T>();
+    }
+
+    protected static int Count<T>() where T : Object
+    {
+        return Object.FindObjectsOfType<T>().Length;
     }
 
     protected static bool Shown(string name)

@@ -248,7 +248,7 @@ namespace UnityEngine
             }
         }
 
-        // A pair that starts to overlap gets one message on each side, triggers first.
+        // A pair that starts to overlap gets one message on each side: a trigger message if either is a trigger.
         static void Contacts(List<GameObject> present)
         {
             List<Collider2D> colliders = present.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider2D>()).ToList();
