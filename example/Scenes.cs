@@ -216,7 +216,7 @@ public static class Scenes
     static Camera MainCamera()
     {
         GameObject cam = Obj("Main Camera", 0, 0);
-        cam.transform.position.z = -10;
+        cam.transform.position = new Vector3(0, 0, -10);
         return cam.AddComponent<Camera>();
     }
 

@@ -54,6 +54,17 @@ public class FieldTests : Game
         Assert.Equal("4 - 1", Text("textWave"));
         Assert.True(Play.Press("UnlockWave"));
         Assert.False(Play.Press("UnlockWave"));
+        Play.Press("OpenUIClose");
+        Play.Press("GoToCamp");
+
+        // A loss at the first wave keeps it at 1 - 1
+        Data.waveLevel = 1;
+        Data.nbSorcerer = 0;
+        ToField();
+        Play.Wait(25);
+        Assert.Equal("Stage Lost", Text("textStageEndIndication"));
+        Assert.Equal("1 - 1", Text("textWave"));
+        Assert.Equal((1, 1), (Saved("waveLevel"), Saved("waveStage")));
     }
 
     [Fact]

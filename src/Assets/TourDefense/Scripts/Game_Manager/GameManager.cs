@@ -180,7 +180,11 @@ public class GameManager : MonoBehaviour
         {
             lockWave = true;
             lockWaveButton.SetActive(true);
-            waveLevel --;
+            // La première vague (1 - 1) ne descend pas plus bas
+            if (waveLevel > 1 || waveStage > 1)
+            {
+                waveLevel --;
+            }
             if (waveLevel < 1)
             {
                 waveStage --;
