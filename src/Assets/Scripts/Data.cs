@@ -29,12 +29,12 @@ public class Data : MonoBehaviour
         {
             DontDestroyOnLoad(gameObject);
         }
-        string data = Path.Combine(Application.persistentDataPath, "gameData.json");
+        string path = Path.Combine(Application.persistentDataPath, "gameData.json");
         // ======= //
         // Lire le fichier Json et le conserver //
-        if (File.Exists(data))
+        if (File.Exists(path))
         {
-            string json = File.ReadAllText (data);
+            string json = File.ReadAllText (path);
             GameData datas = JsonUtility.FromJson<GameData>(json);
             waveLevel = (datas.waveLevel != 0) ? datas.waveLevel : 1;
             waveStage = (datas.waveStage != 0) ? datas.waveStage : 1;
