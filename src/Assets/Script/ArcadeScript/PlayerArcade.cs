@@ -170,7 +170,7 @@ public class PlayerArcade : MonoBehaviour
                 {
                     listEnemyTest.AddRange(manager.miniQuad[x - 1, y].GetComponent<MiniQuad>().listEnemy);
                     listEnemyTest.AddRange(manager.miniQuad[x - 1, y - 1].GetComponent<MiniQuad>().listEnemy);
-                    listEnemyTest.AddRange(manager.miniQuad[x, y + -1].GetComponent<MiniQuad>().listEnemy);
+                    listEnemyTest.AddRange(manager.miniQuad[x, y - 1].GetComponent<MiniQuad>().listEnemy);
                     if (listEnemyTest.Count > 0)
                     {
                         return GetClosestEnemy(listEnemyTest);
@@ -191,8 +191,8 @@ public class PlayerArcade : MonoBehaviour
             }
             else if (y == 8 && x != 0 && x != 8)
             {
-                listEnemyTest.AddRange(manager.miniQuad[x - 1, y + - 1].GetComponent<MiniQuad>().listEnemy);
-                listEnemyTest.AddRange(manager.miniQuad[x, y + -1].GetComponent<MiniQuad>().listEnemy);
+                listEnemyTest.AddRange(manager.miniQuad[x - 1, y - 1].GetComponent<MiniQuad>().listEnemy);
+                listEnemyTest.AddRange(manager.miniQuad[x, y - 1].GetComponent<MiniQuad>().listEnemy);
                 listEnemyTest.AddRange(manager.miniQuad[x + 1, y - 1].GetComponent<MiniQuad>().listEnemy);
                 listEnemyTest.AddRange(manager.miniQuad[x - 1, y].GetComponent<MiniQuad>().listEnemy);
                 listEnemyTest.AddRange(manager.miniQuad[x + 1, y].GetComponent<MiniQuad>().listEnemy);
