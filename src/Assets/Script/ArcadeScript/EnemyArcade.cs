@@ -25,7 +25,7 @@ public class EnemyArcade : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        player = GameObject.Find("Player").gameObject;
+        player = GameObject.Find("Player");
         manager = GameObject.Find("GameManager").GetComponent<GameManagerArcade>();
         life = 1 + (manager.waveSpawned / 3);
         fictiveLife = life;

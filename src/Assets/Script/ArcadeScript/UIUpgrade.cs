@@ -119,7 +119,7 @@ public class UIUpgrade : MonoBehaviour
 
     public void UpAtkSpeed(int atkSpeedUp)
     {
-        Debug.Log("Avant" + player.shootBasicInterval.ToString()); ;
+        Debug.Log("Avant" + player.shootBasicInterval.ToString());
         player.shootBasicInterval = player.shootBasicInterval * ((100f- atkSpeedUp) / 100f);
         Debug.Log("Après" + player.shootBasicInterval.ToString());
         Time.timeScale = 1;
