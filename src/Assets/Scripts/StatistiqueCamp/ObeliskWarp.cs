@@ -2,7 +2,8 @@ using TMPro;
 using UnityEngine;
 
 public class ObeliskWarp : MonoBehaviour
-{public GameObject obeliskUI;
+{
+    public GameObject obeliskUI;
     public PlayerCamp player;
     Data data;
     public TextMeshProUGUI textWave;
