@@ -104,13 +104,13 @@ public class GameManager : MonoBehaviour
         {
             float spawnXValue = GenerateRandomNumber(minSpawnX.transform.position.x, maxSpawnX.transform.position.x);
             Vector3 spawnValue = new Vector3(spawnXValue, spawnY.transform.position.y, -1);
-            GameObject Enemy = Instantiate(EnemyToSpawn, spawnValue, Quaternion.identity);
-            Enemy enemyScript = Enemy.GetComponent<Enemy>();
+            GameObject newEnemy = Instantiate(EnemyToSpawn, spawnValue, Quaternion.identity);
+            Enemy enemyScript = newEnemy.GetComponent<Enemy>();
             enemyScript.life = lifeEnemy;
             enemyScript.fictiveLife = lifeEnemy;
             enemyScript.speed = speedEnemy * speedGame;
             enemyScript.barrierDamage = barrierDamage;
-            enemyList.Add(Enemy);
+            enemyList.Add(newEnemy);
             CountSpawned++;
         }
     }
